@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ButtonDestroy : MonoBehaviour
+{
+    public GameObject Button;
+
+    public void DestroyButton()
+    {
+        Button.SetActive(false);
+    }
+}

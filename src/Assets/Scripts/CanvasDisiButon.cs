@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class CanvasDisiButon : MonoBehaviour
+{
+    public float entrypoint;
+    public float midpoint;
+    public float exitpoint;
+}

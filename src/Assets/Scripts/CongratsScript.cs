@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class CongratsScript : MonoBehaviour
+{
+    void Start()
+    {
+        Destroy(gameObject, 5f);
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class urlbutton : MonoBehaviour
+{
+    public string url;
+
+    public void OpenURL()
+    {
+        Application.OpenURL(url);
+    }
+}
