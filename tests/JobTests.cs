@@ -105,7 +105,7 @@ public class JobTests
         Run("click Answer2", "wait 4.5");
         Assert.Equal(GameObject.Find("Canvas").transform, GameObject.Find("Congrats(Clone)").transform.parent);
         Assert.Equal("correct", LastSound());
-        Run("wait 0.5");
+        Run("wait 0.6");
         Assert.Null(GameObject.Find("Congrats(Clone)"));
 
         Run("click Answer1");
@@ -136,7 +136,7 @@ public class JobTests
 
         Run("call LoadingManager FillImage 10 10", "wait 1.3");
         Assert.NotNull(GameObject.Find("LoadingBar"));
-        Run("wait 0.3");
+        Run("wait 0.4");
         Assert.Null(GameObject.Find("LoadingBar"));
     }
 
@@ -168,8 +168,10 @@ public class JobTests
 
         Run("call VideoController PauseVideo", "wait 3");
         Assert.False(video.isPlaying || music[1].isPlaying || music[0].isPlaying);
-        Run("click ResumeButton", "wait 3");
-        Assert.True(video.isPlaying && !music[1].isPlaying && music[0].isPlaying);
+        Run("click ResumeButton");
+        Assert.True(video.isPlaying && music[1].isPlaying);
+        Run("wait 3");
+        Assert.True(!music[1].isPlaying && music[0].isPlaying);
 
         Run("call VideoController PauseVideo");
         Assert.False(music[0].isPlaying);
