@@ -114,7 +114,7 @@ namespace UnityEngine.Video
 
         public void Play()
         {
-            preparing = true;
+            Prepare();
             isPlaying = true;
         }
 
