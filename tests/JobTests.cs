@@ -66,11 +66,17 @@ public class JobTests
     [Fact]
     public void EmailLoginOfAKnownAccountShowsWelcomeAndLoadsCompletedGames()
     {
-        Run("type Email student@example.com", "type Password lesson123", "click EmailLoginButton", "wait 1");
+        Run("type Email student@example.com", "type Password lesson123", "toggle RememberEmail", "click EmailLoginButton", "wait 1");
         Assert.NotNull(GameObject.Find("Welcome"));
         Assert.Null(GameObject.Find("EmailLogin"));
         Assert.Equal(new[] { "3", "7" }, UserDataManager.Instance.completedGames);
         Assert.Contains("Completed games loaded: 2", log.ToString());
+
+        // Remember-me keeps the e-mail but never the password.
+        Scene.Build();
+        Assert.Equal("student@example.com", Get<TMP_InputField>("Email").text);
+        Assert.True(Get<Toggle>("RememberEmail").isOn);
+        Assert.Equal("", Get<TMP_InputField>("Password").text);
     }
 
     [Theory]

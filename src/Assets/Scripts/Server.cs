@@ -28,7 +28,7 @@ public class Server : MonoBehaviour
 
     void LoadLoginData()
     {
-        if (PlayerPrefs.HasKey("savedUsername") && PlayerPrefs.HasKey("savedPassword"))
+        if (PlayerPrefs.HasKey("savedUsername"))
         {
             username.text = PlayerPrefs.GetString("savedUsername");
             password.text = PlayerPrefs.GetString("savedPassword");
@@ -89,7 +89,7 @@ public class Server : MonoBehaviour
                 if (rememberMeToggle.isOn)
                 {
                     PlayerPrefs.SetString("savedUsername", username.text);
-                    PlayerPrefs.SetString("savedPassword", password.text);
+                    PlayerPrefs.DeleteKey("savedPassword");
                 }
                 else
                 {
