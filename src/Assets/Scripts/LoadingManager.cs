@@ -127,8 +127,7 @@ public class LoadingManager : MonoBehaviour
         if (loadingImage != null)
             loadingImage.fillAmount = 0f;
 
-        int lastIndex = Prefabs.Instance.canvas.childCount;
-        loadingBar.transform.SetSiblingIndex(lastIndex - 1);
+        loadingBar.transform.SetSiblingIndex(Prefabs.Instance.canvas.childCount - 1);
 
         PlayLoadingVideo();
     }
