@@ -61,11 +61,8 @@ public class Server : MonoBehaviour
         form.AddField("email", username.text);
         form.AddField("password", password.text);
 
-        string appVersion = Application.version;
-        form.AddField("version", appVersion);
-        
-        string deviceID = SystemInfo.deviceUniqueIdentifier;
-        form.AddField("device_id", deviceID);
+        form.AddField("version", Application.version);
+        form.AddField("device_id", SystemInfo.deviceUniqueIdentifier);
         
         using (UnityWebRequest www = UnityWebRequest.Post(phpScriptURL, form))
         {
@@ -115,12 +112,12 @@ public class Server : MonoBehaviour
             return;
         }
 
-        string pureText = responseText.Trim();
+        string userId = responseText.Trim();
             
         loginPanel.SetActive(false);
         welcomePanel.SetActive(true);
            
-        UserDataManager.Instance.SetUserID(pureText);
+        UserDataManager.Instance.SetUserID(userId);
 
         await UserDataManager.Instance.LoadCompletedInfo();
     }
